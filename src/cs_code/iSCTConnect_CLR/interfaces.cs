@@ -1,0 +1,9 @@
+#pragma warning disable 1591
+
+namespace iSCT
+{
+}
+
+namespace std
+{
+}
