@@ -74,20 +74,10 @@ public unsafe class AgentConnectTests : IDisposable
 			&AgentConnect.isctGetLastPeriodicWakeError,
 			&AgentConnect.isctGetPreviousPeriodicWakeError
 		};
-		_iSCT_CONFIG_ID[] ids =
+		// the getters' ids are numbered 0 to 7 in this order
+		for (int i = 0; i < getters.Length; i++)
 		{
-			_iSCT_CONFIG_ID.ISCT_CONFIG_PW_LAST_ERROR,
-			_iSCT_CONFIG_ID.ISCT_CONFIG_PW_PREVIOUS_ERROR,
-			_iSCT_CONFIG_ID.ISCT_CONFIG_ND_LAST_ERROR,
-			_iSCT_CONFIG_ID.ISCT_CONFIG_ND_PREVIOUS_ERROR,
-			_iSCT_CONFIG_ID.ISCT_CONFIG_RW_LAST_ERROR,
-			_iSCT_CONFIG_ID.ISCT_CONFIG_RW_PREVIOUS_ERROR,
-			_iSCT_CONFIG_ID.ISCT_CONFIG_PW_LAST_PERIODIC_WAKE_ERROR,
-			_iSCT_CONFIG_ID.ISCT_CONFIG_PW_PREVIOUS_PERIODIC_WAKE_ERROR
-		};
-		for (int i = 0; i < ids.Length; i++)
-		{
-			PlaceRecord(ids[i], new _ISCT_ERROR_DATA { ErrorTimeStamp = 1700000000 + i, ErrorCode = 1000 + i });
+			PlaceRecord((_iSCT_CONFIG_ID)i, new _ISCT_ERROR_DATA { ErrorTimeStamp = 1700000000 + i, ErrorCode = 1000 + i });
 		}
 
 		for (int i = 0; i < getters.Length; i++)
