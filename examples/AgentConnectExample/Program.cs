@@ -31,42 +31,40 @@ internal static class Program
 		PrintCycle("isctGetPreviousCycle", AgentConnect.isctGetPreviousCycle(&cycle), &cycle);
 
 		_ISCT_CUSTOMER_REPORT_METHOD report;
-		uint reportStatus = AgentConnect.isctGetCustomerReportMechanism(&report);
-		Console.WriteLine("isctGetCustomerReportMechanism: status {0}", reportStatus);
-		if (reportStatus == 0)
+		if (PrintStatus("isctGetCustomerReportMechanism", AgentConnect.isctGetCustomerReportMechanism(&report)))
 		{
 			Console.WriteLine("  method {0}, media {1}", (ISCT_CUSTOMER_REPORT_METHOD_CHOICE)report.ReportMethod, new string(report.ReportMedia));
 		}
 
 		_ISCT_NIGHTTIME_MODE night;
-		uint nightStatus = AgentConnect.GetNighttimeMode(&night);
-		Console.WriteLine("GetNighttimeMode: status {0}", nightStatus);
-		if (nightStatus == 0)
+		if (PrintStatus("GetNighttimeMode", AgentConnect.GetNighttimeMode(&night)))
 		{
 			Console.WriteLine("  enabled {0}, sleep {1}, dusk {2}, dawn {3}", night.EnableState, night.SleepDuration, night.DuskMinutes, night.DawnMinutes);
 		}
 
 		_ISCT_WEEKEND_MODE weekend;
-		uint weekendStatus = AgentConnect.GetWeekendMode(&weekend);
-		Console.WriteLine("GetWeekendMode: status {0}", weekendStatus);
-		if (weekendStatus == 0)
+		if (PrintStatus("GetWeekendMode", AgentConnect.GetWeekendMode(&weekend)))
 		{
 			Console.WriteLine("  enabled {0}, days {1}, sleep {2}", weekend.EnableState, (ISCT_WEEKDAY_SELECT)weekend.DaysSelected, weekend.SleepDuration);
 		}
 
 		_ISCT_MAILSLOT_MESSAGE_DATA_SOFTWARE_UPDATE update;
-		uint updateStatus = AgentConnect.GetSoftwareUpdateDetail(&update);
-		Console.WriteLine("GetSoftwareUpdateDetail: status {0}", updateStatus);
-		if (updateStatus == 0)
+		if (PrintStatus("GetSoftwareUpdateDetail", AgentConnect.GetSoftwareUpdateDetail(&update)))
 		{
 			Console.WriteLine("  version {0}, url {1}", new string(update.VersionString), new string(update.DownloadUrl));
 		}
 	}
 
-	private static void PrintError(string name, uint status, _ISCT_ERROR_DATA error)
+	// Prints a call's status; true where the call read its record.
+	private static bool PrintStatus(string name, uint status)
 	{
 		Console.WriteLine("{0}: status {1}", name, status);
-		if (status == 0)
+		return status == 0;
+	}
+
+	private static void PrintError(string name, uint status, _ISCT_ERROR_DATA error)
+	{
+		if (PrintStatus(name, status))
 		{
 			Console.WriteLine("  code {0}, time stamp {1}", error.ErrorCode, error.ErrorTimeStamp);
 		}
@@ -74,8 +72,7 @@ internal static class Program
 
 	private static unsafe void PrintCycle(string name, uint status, _ISCT_CYCLE_DATA *pCycle)
 	{
-		Console.WriteLine("{0}: status {1}", name, status);
-		if (status == 0)
+		if (PrintStatus(name, status))
 		{
 			Console.WriteLine("  sleep {0}, wake {1}, wake reason {2}, sleep reason {3}, battery {4}",
 				pCycle->SleepTimeStamp, pCycle->WakeTimeStamp, (ISCT_WAKEUP_REASON)pCycle->WakeReason, (ISCT_SUSPEND_REASON)pCycle->SleepReason, pCycle->BatteryLevel);
