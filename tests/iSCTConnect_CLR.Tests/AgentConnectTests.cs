@@ -86,7 +86,7 @@ public unsafe class AgentConnectTests : IDisposable
 			Assert.Equal(0u, getters[i](&error));
 			Assert.Equal(1000 + i, error.ErrorCode);
 			Assert.Equal(1700000000 + i, error.ErrorTimeStamp);
-			Assert.Equal(2u, getters[i](null));
+			Assert.Equal((uint)ISCT_CONFIG_STATUS.ISCT_CONFIG_STATUS_INVALID_PARAMETER, getters[i](null));
 		}
 	}
 

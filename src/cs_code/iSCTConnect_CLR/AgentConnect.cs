@@ -314,7 +314,7 @@ namespace iSCT
 			{
 				return (uint)NativeMethods.isctAccess(_iSCT_CONFIG_ID.ISCT_CONFIG_PW_LAST_ERROR, null, 0, pErrorData, sizeof(_ISCT_ERROR_DATA), _ISCT_CONFIG_DIR.ISCT_CONFIG_DIR_GET);
 			}
-			return 2;
+			return (uint)ISCT_CONFIG_STATUS.ISCT_CONFIG_STATUS_INVALID_PARAMETER;
 		}
 	
 		public static unsafe uint isctGetPreviousError(_ISCT_ERROR_DATA * pErrorData)
@@ -323,7 +323,7 @@ namespace iSCT
 			{
 				return (uint)NativeMethods.isctAccess(_iSCT_CONFIG_ID.ISCT_CONFIG_PW_PREVIOUS_ERROR, null, 0, pErrorData, sizeof(_ISCT_ERROR_DATA), _ISCT_CONFIG_DIR.ISCT_CONFIG_DIR_GET);
 			}
-			return 2;
+			return (uint)ISCT_CONFIG_STATUS.ISCT_CONFIG_STATUS_INVALID_PARAMETER;
 		}
 	
 		public static unsafe uint isctGetLastNetDetectError(_ISCT_ERROR_DATA * pErrorData)
@@ -332,7 +332,7 @@ namespace iSCT
 			{
 				return (uint)NativeMethods.isctAccess(_iSCT_CONFIG_ID.ISCT_CONFIG_ND_LAST_ERROR, null, 0, pErrorData, sizeof(_ISCT_ERROR_DATA), _ISCT_CONFIG_DIR.ISCT_CONFIG_DIR_GET);
 			}
-			return 2;
+			return (uint)ISCT_CONFIG_STATUS.ISCT_CONFIG_STATUS_INVALID_PARAMETER;
 		}
 	
 		public static unsafe uint isctGetPreviousNetDetectError(_ISCT_ERROR_DATA * pErrorData)
@@ -341,7 +341,7 @@ namespace iSCT
 			{
 				return (uint)NativeMethods.isctAccess(_iSCT_CONFIG_ID.ISCT_CONFIG_ND_PREVIOUS_ERROR, null, 0, pErrorData, sizeof(_ISCT_ERROR_DATA), _ISCT_CONFIG_DIR.ISCT_CONFIG_DIR_GET);
 			}
-			return 2;
+			return (uint)ISCT_CONFIG_STATUS.ISCT_CONFIG_STATUS_INVALID_PARAMETER;
 		}
 	
 		public static unsafe uint isctGetLastRemoteWakeError(_ISCT_ERROR_DATA * pErrorData)
@@ -350,7 +350,7 @@ namespace iSCT
 			{
 				return (uint)NativeMethods.isctAccess(_iSCT_CONFIG_ID.ISCT_CONFIG_RW_LAST_ERROR, null, 0, pErrorData, sizeof(_ISCT_ERROR_DATA), _ISCT_CONFIG_DIR.ISCT_CONFIG_DIR_GET);
 			}
-			return 2;
+			return (uint)ISCT_CONFIG_STATUS.ISCT_CONFIG_STATUS_INVALID_PARAMETER;
 		}
 	
 		public static unsafe uint isctGetPreviousRemoteWakeError(_ISCT_ERROR_DATA * pErrorData)
@@ -359,7 +359,7 @@ namespace iSCT
 			{
 				return (uint)NativeMethods.isctAccess(_iSCT_CONFIG_ID.ISCT_CONFIG_RW_PREVIOUS_ERROR, null, 0, pErrorData, sizeof(_ISCT_ERROR_DATA), _ISCT_CONFIG_DIR.ISCT_CONFIG_DIR_GET);
 			}
-			return 2;
+			return (uint)ISCT_CONFIG_STATUS.ISCT_CONFIG_STATUS_INVALID_PARAMETER;
 		}
 	
 		public static unsafe uint isctGetLastPeriodicWakeError(_ISCT_ERROR_DATA * pErrorData)
@@ -368,7 +368,7 @@ namespace iSCT
 			{
 				return (uint)NativeMethods.isctAccess(_iSCT_CONFIG_ID.ISCT_CONFIG_PW_LAST_PERIODIC_WAKE_ERROR, null, 0, pErrorData, sizeof(_ISCT_ERROR_DATA), _ISCT_CONFIG_DIR.ISCT_CONFIG_DIR_GET);
 			}
-			return 2;
+			return (uint)ISCT_CONFIG_STATUS.ISCT_CONFIG_STATUS_INVALID_PARAMETER;
 		}
 	
 		public static unsafe uint isctGetPreviousPeriodicWakeError(_ISCT_ERROR_DATA * pErrorData)
@@ -377,7 +377,7 @@ namespace iSCT
 			{
 				return (uint)NativeMethods.isctAccess(_iSCT_CONFIG_ID.ISCT_CONFIG_PW_PREVIOUS_PERIODIC_WAKE_ERROR, null, 0, pErrorData, sizeof(_ISCT_ERROR_DATA), _ISCT_CONFIG_DIR.ISCT_CONFIG_DIR_GET);
 			}
-			return 2;
+			return (uint)ISCT_CONFIG_STATUS.ISCT_CONFIG_STATUS_INVALID_PARAMETER;
 		}
 		
 		private static unsafe void CopyUnmangedToManagedCycleData(ISCT_CYCLE_DATA_CLR pCycleDataClr, _ISCT_CYCLE_DATA * pCycleData)
@@ -428,7 +428,7 @@ namespace iSCT
 			{
 				return (uint)NativeMethods.isctAccess(_iSCT_CONFIG_ID.ISCT_CONFIG_PW_LAST_CYCLE, null, 0, pCycleData, sizeof(_ISCT_CYCLE_DATA), _ISCT_CONFIG_DIR.ISCT_CONFIG_DIR_GET);
 			}
-			return 2;
+			return (uint)ISCT_CONFIG_STATUS.ISCT_CONFIG_STATUS_INVALID_PARAMETER;
 		}
 	
 		public static unsafe uint isctGetPreviousCycle(_ISCT_CYCLE_DATA * pCycleData)
@@ -437,7 +437,7 @@ namespace iSCT
 			{
 				return (uint)NativeMethods.isctAccess(_iSCT_CONFIG_ID.ISCT_CONFIG_PW_PREVIOUS_CYCLE, null, 0, pCycleData, sizeof(_ISCT_CYCLE_DATA), _ISCT_CONFIG_DIR.ISCT_CONFIG_DIR_GET);
 			}
-			return 2;
+			return (uint)ISCT_CONFIG_STATUS.ISCT_CONFIG_STATUS_INVALID_PARAMETER;
 		}
 	
 		private static unsafe void CopyManagedToUnmanagedOutlookData(ISCT_OUTLOOK_UPDATE_DATA_CLR pOutlookClr, _iSCT_OUTLOOK_UPDATE_DATA * pOutlookData)
@@ -468,7 +468,7 @@ namespace iSCT
 			{
 				return (uint)NativeMethods.isctAccess(_iSCT_CONFIG_ID.ISCT_CONFIG_CUSTOMER_REPORT_MECHANISM, null, 0, pBugReportMethod, sizeof(_ISCT_CUSTOMER_REPORT_METHOD), _ISCT_CONFIG_DIR.ISCT_CONFIG_DIR_GET);
 			}
-			return 2;
+			return (uint)ISCT_CONFIG_STATUS.ISCT_CONFIG_STATUS_INVALID_PARAMETER;
 		}
 	
 		private static unsafe void ConvertUnmanagedNightModeToManaged(_ISCT_NIGHTTIME_MODE *pNightModeNative, ISCT_NIGHTTIME_MODE_CLR pNightModeClr)
