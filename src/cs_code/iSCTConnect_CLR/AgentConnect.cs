@@ -406,10 +406,9 @@ namespace iSCT
 		    pCycleDataClr.PerioidicWakeEnabled = pCycleData->PerioidicWakeEnabled == 0 ? false : true;
 		    pCycleDataClr.OverTemperatureDetected = pCycleData->OverTemperatureDetected == 0 ? false : true;
 		    pCycleDataClr.BatteryLevel = pCycleData->BatteryLevel;
-		    Guid sessionId = new Guid((uint)pCycleData->SessionId.Data1, pCycleData->SessionId.Data2, pCycleData->SessionId.Data3,
+		    pCycleDataClr.SessionId = new Guid(pCycleData->SessionId.Data1, pCycleData->SessionId.Data2, pCycleData->SessionId.Data3,
 		        pCycleData->SessionId.Data4[0], pCycleData->SessionId.Data4[1], pCycleData->SessionId.Data4[2], pCycleData->SessionId.Data4[3],
 		        pCycleData->SessionId.Data4[4], pCycleData->SessionId.Data4[5], pCycleData->SessionId.Data4[6], pCycleData->SessionId.Data4[7]);
-		    pCycleDataClr.SessionId = sessionId;
 		    pCycleDataClr.WakeRequestURI = new string(pCycleData->WakeRequestURI);
 		    pCycleDataClr.RegistrationServerName = new string(pCycleData->RegistrationServerName);
 		    pCycleDataClr.KeepAliveServerName = new string(pCycleData->KeepAliveServerName);
@@ -458,7 +457,7 @@ namespace iSCT
 		  if(pCustomerReportMethod != null)
 		  {
 		    pCustomerReportMethodClr.ReportMethod = (ISCT_CUSTOMER_REPORT_METHOD_CHOICE)pCustomerReportMethod->ReportMethod;
-		    pCustomerReportMethodClr.ReportMedia = new string((pCustomerReportMethod->ReportMedia));
+		    pCustomerReportMethodClr.ReportMedia = new string(pCustomerReportMethod->ReportMedia);
 		  }
 		}
 	
