@@ -394,17 +394,17 @@ namespace iSCT
 		    pCycleDataClr.POP3PacketReceived = pCycleData->POP3PacketReceived;
 		    pCycleDataClr.IMAPPacketReceived = pCycleData->IMAPPacketReceived;
 		    pCycleDataClr.MediaTrafficDetected = pCycleData->MediaTrafficDetected;
-		    pCycleDataClr.HasNetworkConnection = pCycleData->HasNetworkConnection == 0 ? false : true;
-		    pCycleDataClr.HasInternetConnection = pCycleData->HasInternetConnection == 0 ? false : true;
-		    pCycleDataClr.RadioStateOn = pCycleData->RadioStateOn == 0 ? false : true;
+		    pCycleDataClr.HasNetworkConnection = pCycleData->HasNetworkConnection != 0;
+		    pCycleDataClr.HasInternetConnection = pCycleData->HasInternetConnection != 0;
+		    pCycleDataClr.RadioStateOn = pCycleData->RadioStateOn != 0;
 		    pCycleDataClr.SystemPowerStateBeforeWakeup = pCycleData->SystemPowerStateBeforeWakeup;
 		    pCycleDataClr.ISCTStateBeforeSuspend = pCycleData->ISCTStateBeforeSuspend;
 		    pCycleDataClr.NicSelectedForRW = pCycleData->NicSelectedForRW;
 		    pCycleDataClr.PowerSource = pCycleData->PowerSource;
-		    pCycleDataClr.RemoteWakeEnabled = pCycleData->RemoteWakeEnabled == 0 ? false : true;
-		    pCycleDataClr.NetDetectEnabled = pCycleData->NetDetectEnabled == 0 ? false : true;
-		    pCycleDataClr.PerioidicWakeEnabled = pCycleData->PerioidicWakeEnabled == 0 ? false : true;
-		    pCycleDataClr.OverTemperatureDetected = pCycleData->OverTemperatureDetected == 0 ? false : true;
+		    pCycleDataClr.RemoteWakeEnabled = pCycleData->RemoteWakeEnabled != 0;
+		    pCycleDataClr.NetDetectEnabled = pCycleData->NetDetectEnabled != 0;
+		    pCycleDataClr.PerioidicWakeEnabled = pCycleData->PerioidicWakeEnabled != 0;
+		    pCycleDataClr.OverTemperatureDetected = pCycleData->OverTemperatureDetected != 0;
 		    pCycleDataClr.BatteryLevel = pCycleData->BatteryLevel;
 		    pCycleDataClr.SessionId = new Guid(pCycleData->SessionId.Data1, pCycleData->SessionId.Data2, pCycleData->SessionId.Data3,
 		        pCycleData->SessionId.Data4[0], pCycleData->SessionId.Data4[1], pCycleData->SessionId.Data4[2], pCycleData->SessionId.Data4[3],
@@ -474,7 +474,7 @@ namespace iSCT
 		{
 		  if((pNightModeNative != null) && (pNightModeClr != null))
 		  {
-		    pNightModeClr.EnableState = (pNightModeNative->EnableState == 0) ? false : true;
+		    pNightModeClr.EnableState = pNightModeNative->EnableState != 0;
 		    pNightModeClr.SleepDuration = (uint)pNightModeNative->SleepDuration;
 		    pNightModeClr.DawnMinutes = (uint)pNightModeNative->DawnMinutes;
 		    pNightModeClr.DuskMinutes = (uint)pNightModeNative->DuskMinutes;
@@ -485,7 +485,7 @@ namespace iSCT
 		{
 		  if((pWeekendModeNative != null) && (pWeekendModeClr != null))
 		  {
-		    pWeekendModeClr.EnableState = (pWeekendModeNative->EnableState == 0) ? false : true;
+		    pWeekendModeClr.EnableState = pWeekendModeNative->EnableState != 0;
 		    pWeekendModeClr.DaysSelected = (ISCT_WEEKDAY_SELECT)pWeekendModeNative->DaysSelected;
 		    pWeekendModeClr.SleepDuration = (uint)pWeekendModeNative->SleepDuration;
 		  }
