@@ -299,7 +299,7 @@ namespace iSCT
 			return NativeMethods.isctSetExternalErrorCode((int)nErrorCode);
 		}
 		
-		private static unsafe void CopyUnmangedToManagedErrorData(ISCT_ERROR_DATA_CLR pErrorDataClr, _ISCT_ERROR_DATA * pErrorData)
+		private static unsafe void CopyUnmanagedToManagedErrorData(ISCT_ERROR_DATA_CLR pErrorDataClr, _ISCT_ERROR_DATA * pErrorData)
 		{
 		  if ((pErrorDataClr != null) && (pErrorData != null))
 		  {
@@ -380,7 +380,7 @@ namespace iSCT
 			return (uint)ISCT_CONFIG_STATUS.ISCT_CONFIG_STATUS_INVALID_PARAMETER;
 		}
 		
-		private static unsafe void CopyUnmangedToManagedCycleData(ISCT_CYCLE_DATA_CLR pCycleDataClr, _ISCT_CYCLE_DATA * pCycleData)
+		private static unsafe void CopyUnmanagedToManagedCycleData(ISCT_CYCLE_DATA_CLR pCycleDataClr, _ISCT_CYCLE_DATA * pCycleData)
 		{
 		  if ((pCycleDataClr != null) && (pCycleData != null))
 		  {
@@ -452,7 +452,7 @@ namespace iSCT
 		  }
 		}
 	
-		private static unsafe void CopyUnmangedToManagedCustomerReportMethodData(ISCT_CUSTOMER_REPORT_METHOD_CLR pCustomerReportMethodClr, _ISCT_CUSTOMER_REPORT_METHOD * pCustomerReportMethod)
+		private static unsafe void CopyUnmanagedToManagedCustomerReportMethodData(ISCT_CUSTOMER_REPORT_METHOD_CLR pCustomerReportMethodClr, _ISCT_CUSTOMER_REPORT_METHOD * pCustomerReportMethod)
 		{
 		  if(pCustomerReportMethod != null)
 		  {
