@@ -136,7 +136,3 @@ namespace iSCT
 		internal static extern uint isctSetExternalErrorCode(int nErrorCode);
 	};
 }
-
-namespace std
-{
-}
